@@ -20,7 +20,7 @@ namespace MetroUI
         int genderFactor = 0;
         double exerciseLevelFactor = 0;
         string Error = "";
-        int CalOrKj = 0;
+        double CalOrKj = 0;
         public MainWindow()
         {
             InitializeComponent();
@@ -52,6 +52,7 @@ namespace MetroUI
         {
             Error = "";
             lblError.Content = "";
+            lblResult.Content = "";
             // Only Mifflin-St Jeor uses this offset.
             if (rbMale.IsChecked == true)
             {
@@ -90,7 +91,7 @@ namespace MetroUI
                         {
                             // 1 inch = 2.54 cm and 1 foot = 30.48 cm. For example, 5 ft 10 in =
                             // 152.4 + 25.4 = 177.8 cm.
-                            Height_ = (2.54 * Convert.ToDouble(txtInches.Text)) + (30.48 * Convert.ToDouble(txtFeet.Text));
+                            Height_ = (2.54 * Convert.ToDouble(txtInches.Text, System.Globalization.CultureInfo.InvariantCulture)) + (30.48 * Convert.ToDouble(txtFeet.Text, System.Globalization.CultureInfo.InvariantCulture));
                         }
                         else
                         {
@@ -180,8 +181,8 @@ namespace MetroUI
                         }
                         else
                         {
-                            // Body-fat messages go straight to lblError and not to Error, so
-                            // lblResult keeps whatever it showed before.
+                            // Body-fat messages go straight to lblError and not to Error;
+                            // lblResult stays cleared.
                             lblError.Content = "Please enter ' Body Fat% '";
                         }
                     }
@@ -197,8 +198,8 @@ namespace MetroUI
                     if (rbMale.IsChecked == true)
                     {
                         // Male constants. For 70 kg, 175 cm, 30 years: 66.5 + 962.5 + 875.525 −
-                        // 203.25 = 1701.275 before the activity factor.
-                        lblResult.Content = Math.Round((66.5 + (13.75 * Weight) + (5.003 * Height_) - (6.775 * Age)) * exerciseLevelFactor * CalOrKj).ToString();
+                        // 202.65 = 1701.875 before the activity factor.
+                        lblResult.Content = Math.Round((66.5 + (13.75 * Weight) + (5.003 * Height_) - (6.755 * Age)) * exerciseLevelFactor * CalOrKj).ToString();
                     }
                     if (rbFemale.IsChecked == true)
                     {
@@ -486,8 +487,8 @@ namespace MetroUI
                 {
                     lblResultType.Content = "KILOJOULES/DAY";
                     // The result is multiplied by this value. A 2000 calorie result is shown as
-                    // 8000 kilojoules.
-                    CalOrKj = 4;
+                    // 8368 kilojoules.
+                    CalOrKj = 4.184;
                 }
             }
         }
