@@ -75,7 +75,7 @@ namespace MetroUI
             }
             // Refreshes the factor from the current selection. Index 0 (Basal Metabolic Rate) uses
             // 1, so the formula's raw value is shown.
-            exerciseLevelFactor_();
+            setExerciseLevelFactor();
             // Called before any formula runs so CalOrKj is set. The field starts at 0, so skipping
             // this call would make every result 0.
             resultIn();
@@ -217,7 +217,7 @@ namespace MetroUI
         /// Maps the combo index 0–8 to an activity multiplier, from 1 up to 1.9. Any other index,
         /// such as −1 when nothing is selected, leaves the previous value in place.
         /// </summary>
-        private void exerciseLevelFactor_()
+        private void setExerciseLevelFactor()
         {
             if (cbExerciseLevel.SelectedIndex == 0)
             {
@@ -420,7 +420,7 @@ namespace MetroUI
 
         private void cbExerciseLevel_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
         {
-            exerciseLevelFactor_();
+            setExerciseLevelFactor();
         }
 
         private void txtFeet_MouseEnter(object sender, System.Windows.Input.MouseEventArgs e)
