@@ -462,12 +462,12 @@ namespace MetroUI
             }
         }
 
-        private void radioButton1_Checked(object sender, RoutedEventArgs e)
+        private void rbCalories_Checked(object sender, RoutedEventArgs e)
         {
             resultIn();
         }
 
-        private void radioButton2_Checked(object sender, RoutedEventArgs e)
+        private void rbKilojoules_Checked(object sender, RoutedEventArgs e)
         {
             resultIn();
         }
