@@ -168,15 +168,13 @@ namespace MetroUI
                     {
                         if (txtBodyFat.Text != "")
                         {
-                            int bodyFat = 0;
                             // Body fat is read as a whole number, matching its key filter, which
                             // allows digits only.
-                            bodyFat = Convert.ToInt32(txtBodyFat.Text);
-                            double fatFreeMass = 0;
+                            int bodyFat = Convert.ToInt32(txtBodyFat.Text);
                             // Lean mass is weight minus the body-fat share. For example, 80 kg at
                             // 20% gives 64 kg, and 370 + 21.6·64 = 1752.4 before the activity
                             // factor.
-                            fatFreeMass = Weight * (100 - bodyFat) / 100;
+                            double fatFreeMass = Weight * (100 - bodyFat) / 100;
                             lblResult.Content = Math.Round((370 + (21.6 * fatFreeMass)) * exerciseLevelFactor * CalOrKj).ToString();
                         }
                         else
